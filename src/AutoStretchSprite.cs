@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Scales the sprite so it covers the main orthographic camera's view, either stretched to fill
+/// exactly or scaled uniformly to cover.
+/// </summary>
+public class AutoStretchSprite : MonoBehaviour
+{
+    public bool KeepAspectRatio = false;
+    public bool ExecuteOnUpdate = true;
+
+    // Use this for initialization
+    void Start()
+    {
+        Resize(KeepAspectRatio);
+    }
+
+    void FixedUpdate()
+    {
+        if (ExecuteOnUpdate)
+            Resize(KeepAspectRatio);
+    }
+
+    void Resize(bool keepAspect = false)
+    {
+        SpriteRenderer sr = GetComponent<SpriteRenderer>();
+        // Scale is reset first because the factors below are computed against the sprite's
+        // unscaled bounds.
+        transform.localScale = new Vector3(1, 1, 1);
+
+        var width = sr.sprite.bounds.size.x;
+        var height = sr.sprite.bounds.size.y;
+
+        var worldScreenHeight = Camera.main.orthographicSize * 2.0f;
+        // World width follows from height and screen aspect, e.g. size 5 on 1080x1920 gives height
+        // 10 and width 5.625.
+        var worldScreenWidth = (worldScreenHeight / Screen.height) * Screen.width;
+
+        Vector3 xWidth = new Vector3(1, 1, 1);
+
+        if (keepAspect)
+        {
+            Vector2 spriteRatio = new Vector2(width / height, height / width);
+
+            // Uses the larger of the two fill factors so the sprite covers both axes, overflowing
+            // on the other.
+            if ((worldScreenWidth / width) > (worldScreenHeight / height))
+            {
+                xWidth.x = (worldScreenWidth / width);
+                xWidth.y = (xWidth.x * spriteRatio.y);
+            }
+            else
+            {
+                xWidth.y = (worldScreenHeight / height);
+                xWidth.x = (xWidth.y * spriteRatio.x);
+            }
+        }
+
+        else
+        {
+            xWidth.x = (worldScreenWidth / width);
+            xWidth.y = (worldScreenHeight / height);
+        }
+
+        transform.localScale = xWidth;
+    }
+}

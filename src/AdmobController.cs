@@ -29,6 +29,7 @@ public class AdmobController : SingletonBehaviour<AdmobController> {
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
         this.rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
+        this.rewardBasedVideo.OnAdLeavingApplication += this.HandleRewardBasedVideoLeft;
 
         yield return new WaitForSeconds(5);
         BannerSetup();

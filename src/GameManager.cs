@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using Assets.Scripts;
 using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -1525,7 +1524,7 @@ public class GameManager : MonoBehaviour
     public void UsePrize()
     {
         SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-        if (!userItem.IsToolInList(bossToolName))
+        if (userItem.IsToolInList(bossToolName))
         {
             try
             {

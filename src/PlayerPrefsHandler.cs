@@ -54,8 +54,8 @@ public class PlayerPrefsHandler
         {
             SetMaxScore(0);
         }
-        // Boolean getters default to true when unset, so this stores true only when the value is
-        // already true or missing.
+        // The settings getters default to true when unset, so this stores true only when the value
+        // is already true or missing; the terms flag defaults to false, so it stays unaccepted.
         if (GetSoundSettings())
         {
             SetSoundSettings(true);
@@ -263,7 +263,7 @@ public class PlayerPrefsHandler
 
     public bool GetTermsAndCondition()
     {
-        bool result = true;
+        bool result = false;
         string value = PlayerPrefs.GetString(TERMS_AND_CONDITION);
         if (value != string.Empty)
         {

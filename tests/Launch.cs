@@ -1,0 +1,50 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+
+/// <summary>
+/// Runs the built example in a working directory of its own, with the commands on its standard
+/// input, and gives back what it printed. The scripts keep their state in statics, so each launch
+/// is a process of its own.
+/// </summary>
+public class Launch
+{
+    public string Directory { get; } = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+
+    public Launch() { System.IO.Directory.CreateDirectory(Directory); }
+
+    public string Run(params string[] commands)
+    {
+        string example = typeof(Program).Assembly.Location;
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + example + "\"")
+        {
+            WorkingDirectory = Directory,
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            UseShellExecute = false
+        };
+        using (Process process = Process.Start(start))
+        {
+            process.StandardInput.Write(string.Join("\n", commands) + "\n");
+            process.StandardInput.Close();
+            string output = process.StandardOutput.ReadToEnd();
+            process.WaitForExit();
+            return output;
+        }
+    }
+
+    /// <summary>
+    /// The screen printed after the command at the given index (0 is the start).
+    /// </summary>
+    public static string Screen(string output, int index)
+    {
+        string[] parts = output.Split("\n> ");
+        return parts[index + 1];
+    }
+
+    public static string Line(string screen, string name)
+    {
+        return screen.Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);
+    }
+}

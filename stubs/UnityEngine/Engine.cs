@@ -63,14 +63,7 @@ namespace UnityEngine
         {
             frameCount++;
             Time.Advance(frameTime);
-            foreach (MonoBehaviour mb in Behaviours(true))
-            {
-                if (mb.started || mb == null || !mb.enabled || !mb.gameObject.activeInHierarchy)
-                    continue;
-                mb.started = true;
-                if (Call(mb, "Start", new object[0]) is IEnumerator routine)
-                    StartCoroutine(mb, routine);
-            }
+            RunStarts();
             foreach (MonoBehaviour mb in Behaviours(true))
             {
                 if (mb.started && mb != null && mb.enabled && mb.gameObject.activeInHierarchy)
@@ -89,6 +82,21 @@ namespace UnityEngine
             RunInvokes();
             LeanTween.Step(Time.deltaTime);
             EndOfFrame();
+        }
+
+        /// <summary>
+        /// Start runs once, before the first Update of an active, enabled script.
+        /// </summary>
+        private static void RunStarts()
+        {
+            foreach (MonoBehaviour mb in Behaviours(true))
+            {
+                if (mb.started || mb == null || !mb.enabled || !mb.gameObject.activeInHierarchy)
+                    continue;
+                mb.started = true;
+                if (Call(mb, "Start", new object[0]) is IEnumerator routine)
+                    StartCoroutine(mb, routine);
+            }
         }
 
         private static void RunCoroutines()
@@ -131,6 +139,7 @@ namespace UnityEngine
                 pendingScene = null;
                 LoadNow(name);
                 RunDestroys();
+                RunStarts();
             }
         }
 

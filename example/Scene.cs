@@ -179,9 +179,9 @@ public static class Scene
         Button("BossTabButton", storeBox, () => AdjustTabs.instance.BossClicked());
         foreach (string tab in new[] { "Gold", "Video", "Boss" })
         {
-            GameObject tabs = UI(tab + "Tabs", storeBox, 0, 0, 900, 800);
-            GameObject snap = UI(tab + "ScrollSnap", tabs.transform, 0, 0, 900, 800, typeof(HorizontalScrollSnap), typeof(PopulateGrid));
-            PopulateGrid grid = snap.GetComponent<PopulateGrid>();
+            GameObject tabs = UI(tab + "Tabs", storeBox, 0, 0, 900, 800, typeof(PopulateGrid));
+            GameObject snap = UI(tab + "ScrollSnap", tabs.transform, 0, 0, 900, 800, typeof(HorizontalScrollSnap));
+            PopulateGrid grid = tabs.GetComponent<PopulateGrid>();
             grid.HSS = snap.GetComponent<HorizontalScrollSnap>();
             grid.toolPrefab = cellPrefab;
             grid.selectedTool = selectedTool;

@@ -202,7 +202,7 @@ public class GameManager : MonoBehaviour
 
                 // Start game again if we are not on mainmenu while pressing escape button. 
                 SingletonBehaviour<AdmobController>.instance.BannerShow();
-                if (!instance.gameOver)
+                if (!instance.gameOver && !instance.mainMenuScreen.activeSelf)
                     instance.SetGameStarted(true);
             }
             else if (instance.gameStarted && !instance.failureFinalScreen.activeSelf && !instance.failureContinueScreen.activeSelf && !instance.dailyRewardScreen.activeSelf

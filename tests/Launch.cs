@@ -43,6 +43,15 @@ public class Launch
         return parts[index + 1];
     }
 
+    /// <summary>
+    /// The stand-ins' lines printed while the command at the given index ran.
+    /// </summary>
+    public static string During(string output, int index)
+    {
+        string[] parts = output.Split("\n> ");
+        return string.Join("\n", parts[index].Split('\n').Where(l => l.StartsWith("[")));
+    }
+
     public static string Line(string screen, string name)
     {
         return screen.Split('\n').FirstOrDefault(l => l.StartsWith(name + ": "))?.Substring(name.Length + 2);

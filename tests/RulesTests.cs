@@ -3,6 +3,7 @@ using System.IO;
 using SimpleJSON;
 using Xunit;
 
+[Collection("InProcess")]
 public class RulesTests
 {
     [Fact]

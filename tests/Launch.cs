@@ -34,6 +34,15 @@ public class Launch
         }
     }
 
+    public static string[] Commands(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
+
+    public static string[] Times(int count, string[] part) { return Enumerable.Repeat(part, count).SelectMany(p => p).ToArray(); }
+
+    /// <summary>
+    /// The last screen printed.
+    /// </summary>
+    public static string Last(string output) { return output.Substring(output.LastIndexOf("\n> ") + 1); }
+
     /// <summary>
     /// The screen printed after the command at the given index (0 is the start).
     /// </summary>

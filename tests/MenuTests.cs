@@ -6,12 +6,6 @@ public class MenuTests
 {
     private static readonly string[] Throw = { "tap", "wait 1" };
 
-    private static string[] Commands(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
-
-    private static string[] Times(int count, string[] part) { return Enumerable.Repeat(part, count).SelectMany(p => p).ToArray(); }
-
-    private static string Last(string output) { return output.Substring(output.LastIndexOf("\n> ") + 1); }
-
     private static Launch With(string prefs)
     {
         Launch launch = new Launch();
@@ -21,7 +15,7 @@ public class MenuTests
 
     private static string[] FinishLevelFour(string star)
     {
-        return Commands(new[] { "click DailyClaimButton", "wait 5", "click LevelMapButton", "click Level4", "wait 1" }, Times(6, Throw), new[] { "wait 3", "hover " + star, "click RateButton" });
+        return Launch.Commands(new[] { "click DailyClaimButton", "wait 5", "click LevelMapButton", "click Level4", "wait 1" }, Launch.Times(6, Throw), new[] { "wait 3", "hover " + star, "click RateButton" });
     }
 
     [Fact]
@@ -29,28 +23,28 @@ public class MenuTests
     {
         string output = With("").Run("click DailyClaimButton", "wait 1", "click LevelMapButton", "click Level5", "wait 0.5");
         Assert.Contains("screens: GameHeader, LevelMapScreen", Launch.Screen(output, 3));
-        Assert.Equal("MELON 5", Launch.Line(Last(output), "LevelText"));
-        Assert.Equal("screens: GameHeader", Last(output).Split('\n')[1]);
+        Assert.Equal("MELON 5", Launch.Line(Launch.Last(output), "LevelText"));
+        Assert.Equal("screens: GameHeader", Launch.Last(output).Split('\n')[1]);
 
         string past = With("maxLevel\t10\n").Run("click DailyClaimButton");
-        Assert.Contains("screens: GameHeader, LevelMapScreen", Last(past));
+        Assert.Contains("screens: GameHeader, LevelMapScreen", Launch.Last(past));
     }
 
     [Fact]
     public void HighRatingsGoToTheStoreAndLowOnesToASupportMail()
     {
-        string high = With("").Run(Commands(FinishLevelFour("Star4"), new[] { "wait 0.5" }));
+        string high = With("").Run(Launch.Commands(FinishLevelFour("Star4"), new[] { "wait 0.5" }));
         Assert.Contains("RateScreen", Launch.Screen(high, 18));
         Assert.Contains("[url] market://details?id=com.example.forkfight", high);
-        Assert.Equal("MELON 5", Launch.Line(Last(high), "LevelText"));
+        Assert.Equal("MELON 5", Launch.Line(Launch.Last(high), "LevelText"));
 
-        string low = With("").Run(Commands(FinishLevelFour("Star2"), new[] { "type Email me@example.org", "type Subject Knives fall", "click SendButton", "click SupportCloseButton", "wait 0.5" }));
+        string low = With("").Run(Launch.Commands(FinishLevelFour("Star2"), new[] { "type Email me@example.org", "type Subject Knives fall", "click SendButton", "click SupportCloseButton", "wait 0.5" }));
         Assert.Contains("screens: GameHeader, SupportScreen", Launch.Screen(low, 20));
         Assert.DoesNotContain("market://", low);
         Assert.Contains("[url] mailto:support@forkfight.example?subject=Support%20Message%20For%20ForkFight&body=", low);
         Assert.Contains("Reply%20Email%20%3A%20me%40example.org", low);
         Assert.Contains("Knives%20fall", low);
-        Assert.Equal("MELON 5", Launch.Line(Last(low), "LevelText"));
+        Assert.Equal("MELON 5", Launch.Line(Launch.Last(low), "LevelText"));
         Assert.DoesNotContain("[error]", high + low);
     }
 
@@ -79,7 +73,7 @@ public class MenuTests
     public void TheQuitScreenPausesThrowsAndTheBackKeyLeavesEachScreen()
     {
         Launch launch = With("");
-        string output = launch.Run(Commands(new[] { "click DailyClaimButton", "wait 1", "click PlayButton" }, Throw,
+        string output = launch.Run(Launch.Commands(new[] { "click DailyClaimButton", "wait 1", "click PlayButton" }, Throw,
             new[] { "click ExitButton", "tap", "wait 1", "click QuitNoButton" }, Throw, new[] { "key escape", "click QuitYesButton", "wait 1",
             "click SettingsButton", "key escape", "click MainShopButton", "key escape", "key escape" }));
         Assert.Contains("QuitScreen", Launch.Screen(output, 6));
@@ -90,31 +84,31 @@ public class MenuTests
         Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Screen(output, 16));
         Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Screen(output, 18));
         Assert.Contains("[android] com.unity3d.player.UnityPlayer.currentActivity.moveTaskToBack(True)", Launch.During(output, 19));
-        Assert.Contains("screens: GameHeader, MainMenuScreen\n", Last(output));
+        Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Last(output));
         Assert.Contains("maxScore\t2", File.ReadAllText(Path.Combine(launch.Directory, "PlayerPrefs.txt")));
 
         string lost = With("").Run("click DailyClaimButton", "wait 1", "click PlayButton", "tap", "wait 0.1", "tap", "wait 2", "key escape", "wait 0.5");
         Assert.Contains("FailureContinueScreen", Launch.Screen(lost, 7));
-        Assert.Contains("screens: GameHeader, MainMenuScreen\n", Last(lost));
+        Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Last(lost));
     }
 
     [Fact]
     public void AdsFollowTheRemoteCountsAndStayAwayOnceBannersAreOff()
     {
-        string[] twoLevels = Commands(new[] { "click DailyClaimButton", "wait 10", "click PlayButton" }, Times(5, Throw), new[] { "wait 2" }, Times(5, Throw), new[] { "wait 3" });
+        string[] twoLevels = Launch.Commands(new[] { "click DailyClaimButton", "wait 10", "click PlayButton" }, Launch.Times(5, Throw), new[] { "wait 2" }, Launch.Times(5, Throw), new[] { "wait 3" });
         string ads = With("").Run(twoLevels);
         Assert.Contains("[ads] banner shown", ads);
         Assert.Contains("[ads] interstitial shown", Launch.During(ads, 25));
         string off = With("noBanner\tTrue\n").Run(twoLevels);
         Assert.DoesNotContain("[ads]", off);
-        Assert.Contains("StoreInfoScreen", Last(off));
+        Assert.Contains("StoreInfoScreen", Launch.Last(off));
     }
 
     [Fact]
     public void AfterTheFirstInterstitialOneShowsEveryThirdLevel()
     {
-        string output = With("interstitialAdShown\t1\n").Run(Commands(new[] { "click DailyClaimButton", "wait 5", "click PlayButton" }, Times(5, Throw),
-            new[] { "wait 2" }, Times(5, Throw), new[] { "wait 3", "click StoreInfoGoButton", "wait 1" }, Times(6, Throw), new[] { "wait 3" }));
+        string output = With("interstitialAdShown\t1\n").Run(Launch.Commands(new[] { "click DailyClaimButton", "wait 5", "click PlayButton" }, Launch.Times(5, Throw),
+            new[] { "wait 2" }, Launch.Times(5, Throw), new[] { "wait 3", "click StoreInfoGoButton", "wait 1" }, Launch.Times(6, Throw), new[] { "wait 3" }));
         int third = output.IndexOf("[analytics] level_complete 3");
         Assert.True(third > 0);
         Assert.DoesNotContain("[ads] interstitial shown", output.Substring(0, third));

@@ -56,13 +56,25 @@ public class StoreTests
     }
 
     [Fact]
-    public void ASecondPressOnTheUnlockButtonsChargesNothingMore()
+    public void AnUnlockButtonLeftShowingBuysNothingOnceTheCoinsAreSpent()
     {
-        Launch launch = WithCoins(150);
-        string output = launch.Run("wait 6", "click StoreButton", "click cleaver", "click UnlockButtonGold", "click UnlockButtonGold",
-            "wait 4", "click VideoTabButton", "click WatchVideo", "click WatchVideo", "click fork1", "click UnlockButtonVideo", "click UnlockButtonVideo");
-        Assert.Equal("50", Launch.Line(Launch.Screen(output, 4), "AwardText"));
-        Assert.Contains("VideoCount: 0/3", Launch.Screen(output, 11));
-        Assert.Contains("watchedVideoCount\t0", File.ReadAllText(Path.Combine(launch.Directory, "PlayerPrefs.txt")));
+        string output = WithCoins(100).Run("click DailyClaimButton", "wait 1", "click PlayButton", "tap", "wait 0.1", "tap", "wait 12",
+            "click CurrentToolButton", "click cleaver", "click StoreCloseButton", "click RestartGoldWithContinueButton",
+            "tap", "wait 0.1", "tap", "wait 2", "click CurrentToolButton", "click UnlockButtonGold", "wait 0.5");
+        Assert.Equal("55", Launch.Line(Launch.Screen(output, 15), "TotalAwardText"));
+        Assert.DoesNotContain("no UnlockButtonGold on screen", output);
+        string last = Launch.Last(output);
+        Assert.Equal("55", Launch.Line(last, "TotalAwardText"));
+        Assert.DoesNotContain("StoreAnimation", last);
+    }
+
+    [Fact]
+    public void ASecondPressOnTheVideoUnlockChargesNothingMore()
+    {
+        Launch launch = WithCoins(0);
+        string output = launch.Run("wait 6", "click StoreButton", "click VideoTabButton", "click WatchVideo", "click WatchVideo", "click WatchVideo",
+            "click fork1", "click UnlockButtonVideo", "click UnlockButtonVideo");
+        Assert.Contains("VideoCount: 1/3", Launch.Last(output));
+        Assert.Contains("watchedVideoCount\t1", File.ReadAllText(Path.Combine(launch.Directory, "PlayerPrefs.txt")));
     }
 }

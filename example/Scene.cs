@@ -43,7 +43,7 @@ public static class Scene
     {
         GameObject go = UI(name, parent, 0, 0, 300, 120, typeof(Image), typeof(Button));
         if (onClick != null)
-            go.GetComponent<Button>().onClick.AddListener(() => onClick());
+            go.GetComponent<Button>().onClick.AddListener(onClick);
         return go;
     }
 

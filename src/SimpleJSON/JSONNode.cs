@@ -42,21 +42,13 @@ namespace SimpleJSON
         public virtual bool IsBoolean { get { return false; } }
         public abstract Enumerator GetEnumerator();
 
-        public virtual JSONNode this[int aIndex] { get { return null; } set { } }
+        public virtual JSONNode this[int aIndex] { get { return null; } }
         public virtual JSONNode this[string aKey] { get { return null; } set { } }
         public virtual int Count { get { return 0; } }
         public virtual string Value { get { return ""; } set { } }
 
-        public virtual int AsInt
-        {
-            get { return (int)AsDouble; }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
-        public virtual float AsFloat
-        {
-            get { return (float)AsDouble; }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
-        }
+        public virtual int AsInt { get { return (int)AsDouble; } }
+        public virtual float AsFloat { get { return (float)AsDouble; } }
         public virtual double AsDouble
         {
             get
@@ -67,7 +59,6 @@ namespace SimpleJSON
                     return v;
                 return 0.0;
             }
-            set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
         public virtual bool AsBool
         {
@@ -239,7 +230,6 @@ namespace SimpleJSON
         public override JSONNode this[int aIndex]
         {
             get { return (aIndex < 0 || aIndex >= m_List.Count) ? null : m_List[aIndex]; }
-            set { m_List[aIndex] = value; }
         }
         public override int Count { get { return m_List.Count; } }
         public void Add(JSONNode aItem) { m_List.Add(aItem); }
@@ -288,7 +278,6 @@ namespace SimpleJSON
         public override JSONNode this[int aIndex]
         {
             get { return (aIndex < 0 || aIndex >= m_Values.Count) ? null : m_Values[aIndex]; }
-            set { m_Values[aIndex] = value; }
         }
         public override int Count { get { return m_Values.Count; } }
 
@@ -312,7 +301,7 @@ namespace SimpleJSON
         public JSONString(string aData) { m_Data = aData; }
         public override JSONNodeType Tag { get { return JSONNodeType.String; } }
         public override Enumerator GetEnumerator() { return new Enumerator(); }
-        public override string Value { get { return m_Data; } set { m_Data = value; } }
+        public override string Value { get { return m_Data; } }
 
         internal override void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode)
         {
@@ -326,17 +315,8 @@ namespace SimpleJSON
         public JSONNumber(double aData) { m_Data = aData; }
         public override JSONNodeType Tag { get { return JSONNodeType.Number; } }
         public override Enumerator GetEnumerator() { return new Enumerator(); }
-        public override string Value
-        {
-            get { return m_Data.ToString(CultureInfo.InvariantCulture); }
-            set
-            {
-                double v;
-                if (double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out v))
-                    m_Data = v;
-            }
-        }
-        public override double AsDouble { get { return m_Data; } set { m_Data = value; } }
+        public override string Value { get { return m_Data.ToString(CultureInfo.InvariantCulture); } }
+        public override double AsDouble { get { return m_Data; } }
 
         internal override void WriteToStringBuilder(StringBuilder aSB, int aIndent, int aIndentInc, JSONTextMode aMode)
         {

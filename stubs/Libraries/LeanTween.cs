@@ -6,12 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum LeanTweenType
-{
-    notUsed, linear, easeOutQuad, easeInQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic,
-    easeInSine, easeOutSine, easeInOutSine, easeInBack, easeOutBack, easeInOutBack, easeInElastic,
-    easeOutElastic, easeInOutElastic, easeOutBounce, easeSpring, punch
-}
+public enum LeanTweenType { linear, easeInOutSine, easeInOutBack }
 
 public class LTDescr
 {
@@ -34,11 +29,10 @@ public class LTDescr
     internal bool destroyOnComplete;
     internal bool onCompleteOnStart;
     internal Action onComplete;
-    internal LeanTweenType ease = LeanTweenType.linear;
 
-    public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
-    public LTDescr setEaseLinear() { return setEase(LeanTweenType.linear); }
-    public LTDescr setEaseSpring() { return setEase(LeanTweenType.easeSpring); }
+    public LTDescr setEase(LeanTweenType easeType) { return this; }
+    public LTDescr setEaseLinear() { return this; }
+    public LTDescr setEaseSpring() { return this; }
     public LTDescr setDelay(float delay) { this.delay = delay; return this; }
     public LTDescr setRepeat(int repeat) { loops = repeat; return this; }
     public LTDescr setLoopPingPong() { pingPong = true; loops = -1; return this; }

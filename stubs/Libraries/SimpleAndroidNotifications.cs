@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Assets.SimpleAndroidNotifications
 {
-    public enum NotificationIcon { Bell, Star, Heart }
+    public enum NotificationIcon { Star }
 
     public class NotificationParams
     {

@@ -19,8 +19,6 @@ namespace UnityEngine
 
         public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
         public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")"; }
     }
 
     public struct Vector3
@@ -63,8 +61,6 @@ namespace UnityEngine
             float c = (float)Math.Cos(r), s = (float)Math.Sin(r);
             return new Vector3(v.x * c - v.y * s, v.x * s + v.y * c, v.z);
         }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     public struct Quaternion
@@ -88,8 +84,6 @@ namespace UnityEngine
         }
 
         private static byte To255(float v) { return (byte)Math.Round(Math.Clamp(v, 0f, 1f) * 255f); }
-
-        public override string ToString() { return "RGBA(" + r.ToString("0.000") + ", " + g.ToString("0.000") + ", " + b.ToString("0.000") + ", " + a.ToString("0.000") + ")"; }
     }
 
     public struct Color32

@@ -16,11 +16,10 @@ namespace UnityEngine
             get { return Engine.LiveObjects(false).Where(g => g.tag == "MainCamera").Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null); }
         }
 
-        public float aspect { get { return Screen.width / (float)Screen.height; } }
-
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
             Vector3 p = transform.position;
+            float aspect = Screen.width / (float)Screen.height;
             return new Vector3(p.x + (position.x - 0.5f) * 2 * orthographicSize * aspect, p.y + (position.y - 0.5f) * 2 * orthographicSize, position.z);
         }
     }
@@ -99,13 +98,12 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool mute;
-        public bool isPlaying { get; private set; }
 
-        public void Play() { isPlaying = true; }
+        public void Play() { }
 
-        public void Stop() { isPlaying = false; }
+        public void Stop() { }
 
-        public void PlayOneShot(AudioClip clip) { isPlaying = true; }
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public enum FontStyle { Normal, Bold }

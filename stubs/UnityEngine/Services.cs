@@ -53,7 +53,7 @@ namespace UnityEngine
         public static void SetKeyDown(KeyCode key) { keyDown = key; }
     }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft }
+    public enum ScreenOrientation { Portrait }
 
     public static class Screen
     {
@@ -255,13 +255,7 @@ namespace UnityEngine
 
         private class LocalUser : SocialPlatforms.ILocalUser
         {
-            public bool authenticated { get; private set; }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                authenticated = activated;
-                callback(authenticated);
-            }
+            public void Authenticate(Action<bool> callback) { callback(activated); }
         }
     }
 }
@@ -270,7 +264,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 }

@@ -4,11 +4,17 @@
 using System;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 
 public static class Scene
 {
+    /// <summary>
+    /// The coins of the coin pack, the value the purchase button hands GrantCredits.
+    /// </summary>
+    public const int CoinPack = 1000;
+
     private static GameObject gameManagerPrefab;
     private static GameObject soundManagerPrefab;
     private static GameObject cellPrefab;
@@ -209,7 +215,11 @@ public static class Scene
 
         GameObject screen;
         Transform box = Panel("ShopScreen", canvas, out screen);
-        Button("BuyButton", box, () => Game.BuyButtonClicked());
+        GameObject buy = Button("BuyButton", box, () => Game.BuyButtonClicked());
+        IAPButton purchase = buy.AddComponent<IAPButton>();
+        purchase.productId = "coinPack";
+        purchase.onPurchaseComplete.AddListener(product => Game.GrantCredits(CoinPack));
+        buy.GetComponent<Button>().onClick.AddListener(purchase.PurchaseProduct);
         Button("Restore", box, () => Game.RestoreButtonClicked());
         Button("ShopCloseButton", box, () => Game.ExitFromShopScreen());
 

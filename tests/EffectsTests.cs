@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,42 +10,32 @@ using Xunit;
 [Collection("InProcess")]
 public class EffectsTests
 {
-    private static void Frames(int count)
-    {
-        for (int i = 0; i < count; i++)
-            Engine.Frame();
-    }
-
     private static void Tap()
     {
         Input.SetTouch(true, true, new Vector3(540, 480, 0));
         Engine.Frame();
         Input.SetTouch(false, false, new Vector3(540, 480, 0));
-        Frames(50);
+        Launch.Frames(50);
     }
 
     [Fact]
     public void TheTargetTurnsWithItsKnivesCountersGoOutAndItemsFlyOffAtTheEnd()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        Environment.CurrentDirectory = new Launch().Directory;
-        Engine.MakeAsset<object>(() => { Scene.BuildPrefabs(); return null; });
-        Engine.RegisterScene("MainGameScene", Scene.Build);
-        Engine.Start("MainGameScene");
-        Frames(50);
+        Launch.InProcess();
+        Launch.Frames(50);
         GameManager.instance.StartFromLevel(0);
         GameManager.instance.GoForIt();
-        Frames(10);
+        Launch.Frames(10);
 
         GameObject circle = GameObject.Find("circle");
         float before = circle.transform.eulerAngles.z;
-        Frames(25);
+        Launch.Frames(25);
         Assert.InRange(circle.transform.eulerAngles.z - before, 20f, 25f);
 
         Tap();
         Tool stuck = circle.GetComponentsInChildren<Tool>().Single();
         Vector3 first = stuck.transform.position;
-        Frames(25);
+        Launch.Frames(25);
         Vector3 second = stuck.transform.position;
         Assert.True(Math.Abs(first.x - second.x) > 0.3f);
         Assert.Equal((first - circle.transform.position).magnitude, (second - circle.transform.position).magnitude, 1);
@@ -60,14 +49,14 @@ public class EffectsTests
         Input.SetTouch(true, true, new Vector3(540, 480, 0));
         Engine.Frame();
         Input.SetTouch(false, false, new Vector3(540, 480, 0));
-        Frames(15);
+        Launch.Frames(15);
         FlyScript[] flying = GameObject.Find("Board").GetComponentsInChildren<FlyScript>();
         Assert.True(flying.Length >= 5);
         Assert.False(circle.activeSelf);
         float height = flying[0].transform.position.y;
-        Frames(10);
+        Launch.Frames(10);
         Assert.True(flying[0].transform.position.y < height);
-        Frames(50);
+        Launch.Frames(50);
         Assert.True(flying.All(f => f == null));
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using UnityEngine;
 
 /// <summary>
 /// Runs the built example in a working directory of its own, with the commands on its standard
@@ -32,6 +34,24 @@ public class Launch
             process.WaitForExit();
             return output;
         }
+    }
+
+    /// <summary>
+    /// Starts the scene in this process instead, in a new working directory, as the example does.
+    /// </summary>
+    public static void InProcess()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Environment.CurrentDirectory = new Launch().Directory;
+        Engine.MakeAsset<object>(() => { Scene.BuildPrefabs(); return null; });
+        Engine.RegisterScene("MainGameScene", Scene.Build);
+        Engine.Start("MainGameScene");
+    }
+
+    public static void Frames(int count)
+    {
+        for (int i = 0; i < count; i++)
+            Engine.Frame();
     }
 
     public static string[] Commands(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }

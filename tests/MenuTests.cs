@@ -63,6 +63,7 @@ public class MenuTests
         Assert.Contains("screens: GameHeader, MainMenuScreen, SettingsScreen\n", Launch.Screen(output, 5));
         Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Screen(output, 6));
         Assert.Contains("ShopScreen", Launch.Screen(output, 8));
+        Assert.Equal("[billing] coinPack not paid", Launch.During(output, 8));
         Assert.Equal("50", Launch.Line(Launch.Screen(output, 8), "AwardText"));
         Assert.Contains("no Restore on screen", output);
         Assert.Contains("screens: GameHeader, MainMenuScreen\n", Launch.Screen(output, 10));

@@ -49,10 +49,18 @@ namespace UnityEngine
         public static void RegisterPrefab(string path, Object prefab) { prefabs[path] = prefab; }
 
         /// <summary>
-        /// Loads the first scene and tells the scripts the application has focus.
+        /// Loads the first scene and tells the scripts the application has focus. A start is a new
+        /// launch: whatever an earlier one left, kept objects included, is gone.
         /// </summary>
         public static void Start(string sceneName)
         {
+            foreach (Transform root in roots.ToList())
+                DestroyNow(root.gameObject);
+            coroutines.Clear();
+            invokes.Clear();
+            destroys.Clear();
+            pendingScene = null;
+            Time.timeScale = 1f;
             LoadNow(sceneName);
             RunDestroys();
             foreach (MonoBehaviour mb in Behaviours(false))

@@ -141,12 +141,18 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         private static Dictionary<string, string> values;
+        private static string valuesFile;
         private static string File { get { return Path.Combine(Environment.CurrentDirectory, "PlayerPrefs.txt"); } }
 
+        /// <summary>
+        /// The values are read once from the working directory's file, and again if the working
+        /// directory changes.
+        /// </summary>
         private static Dictionary<string, string> Values()
         {
-            if (values == null)
+            if (values == null || valuesFile != File)
             {
+                valuesFile = File;
                 values = new Dictionary<string, string>();
                 if (System.IO.File.Exists(File))
                 {

@@ -54,6 +54,15 @@ public class Launch
             Engine.Frame();
     }
 
+    /// <summary>
+    /// Presses a shown button of the scene in this process, then runs a frame.
+    /// </summary>
+    public static void Press(string name)
+    {
+        GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        Engine.Frame();
+    }
+
     public static string[] Commands(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
 
     public static string[] Times(int count, string[] part) { return Enumerable.Repeat(part, count).SelectMany(p => p).ToArray(); }

@@ -16,7 +16,7 @@ public class PurchaseTests
     {
         Launch.InProcess();
         Launch.Frames(550);
-        GameObject.Find("MainShopButton").GetComponent<Button>().onClick.Invoke();
+        Launch.Press("MainShopButton");
         int before = int.Parse(GameObject.Find("AwardText").GetComponent<Text>().text);
         TextWriter console = Console.Out;
         StringWriter printed = new StringWriter();
@@ -24,7 +24,7 @@ public class PurchaseTests
         IAPButton.SetPaying(true);
         try
         {
-            GameObject.Find("BuyButton").GetComponent<Button>().onClick.Invoke();
+            Launch.Press("BuyButton");
         }
         finally
         {

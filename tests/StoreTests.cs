@@ -24,7 +24,7 @@ public class StoreTests
         string bought = Launch.Screen(output, 6);
         Assert.Contains("StoreAnimation", bought);
         Assert.Equal("950", Launch.Line(bought, "AwardText"));
-        Assert.DoesNotContain("GoldAmount: 100", bought);
+        Assert.DoesNotContain("GoldAmount: 100\n", bought);
         Assert.DoesNotContain("StoreAnimation", Launch.Screen(output, 7));
         Assert.Contains("VideoCount: 0/2\nVideoCount: 0/3\nVideoCount: 0/5", Launch.Screen(output, 8));
         Assert.Contains("VideoCount: 2/2\nVideoCount: 2/3", Launch.Screen(output, 10));

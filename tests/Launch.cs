@@ -4,6 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Runs the built example in a working directory of its own, with the commands on its standard
@@ -59,7 +60,7 @@ public class Launch
     /// </summary>
     public static void Press(string name)
     {
-        GameObject.Find(name).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        GameObject.Find(name).GetComponent<Button>().onClick.Invoke();
         Engine.Frame();
     }
 

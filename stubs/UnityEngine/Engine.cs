@@ -56,11 +56,6 @@ namespace UnityEngine
         {
             foreach (Transform root in roots.ToList())
                 DestroyNow(root.gameObject);
-            coroutines.Clear();
-            invokes.Clear();
-            destroys.Clear();
-            pendingScene = null;
-            Time.timeScale = 1f;
             LoadNow(sceneName);
             RunDestroys();
             foreach (MonoBehaviour mb in Behaviours(false))

@@ -78,14 +78,14 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 			});
 		}
 		unlockButtonVideo.SetActive (false);
-	}
-
-	void Start(){
+		// Saved here, before the first tab fill moves the dots; Start may run after it.
 		GameObject[] selectorList = GetSelectorList ();
 		position0 = selectorList [0].transform.position;
 		position1= selectorList [1].transform.position;
 		position2 = selectorList [2].transform.position;
+	}
 
+	void Start(){
 		selectedTool.GetComponent<Image> ().sprite = Resources.Load (GameManager.userItem.toolPath, typeof(Sprite)) as Sprite;
 	}
 
@@ -124,8 +124,11 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 			selectorList [0].GetComponent<Image> ().enabled = true;
 			selectorList [1].GetComponent<Image> ().enabled = true;
 			selectorList [2].GetComponent<Image> ().enabled = true;
-			// Listeners are added on each tab change without removing old ones, so a dot click can
-			// run PageClicked several times.
+			// The dots are shared by the tabs, so the last tab's listeners are removed first and a
+			// dot click runs PageClicked once, for this tab.
+			selectorList [0].GetComponent<Button> ().onClick.RemoveAllListeners ();
+			selectorList [1].GetComponent<Button> ().onClick.RemoveAllListeners ();
+			selectorList [2].GetComponent<Button> ().onClick.RemoveAllListeners ();
 			selectorList [0].GetComponent<Button> ().onClick.AddListener (delegate {
 				PageClicked (0);
 			});
@@ -181,14 +184,14 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 	}
 
 	private void SetSelectorPositions(GameObject[] selectorList, int count){
-		// Under 12 tools the single dot is moved to the middle dot's spot; under 24 the first two
-		// are spread 30 units either side of the middle; otherwise the positions saved in Start
+		// Up to 12 tools the single dot is moved to the middle dot's spot; up to 24 the first two
+		// are spread 30 units either side of the middle; otherwise the positions saved in Awake
 		// are restored.
-		if (count < 12) {
-			selectorList [0].transform.position = new Vector3 (selectorList [1].transform.position.x, selectorList [1].transform.position.y, 0);
-		} else if (count < 24) {
-			selectorList [0].transform.position = new Vector3 (selectorList [1].transform.position.x - 30, selectorList [0].transform.position.y, 0);
-			selectorList [1].transform.position = new Vector3 (selectorList [1].transform.position.x+30, selectorList [1].transform.position.y, 0);
+		if (count <= 12) {
+			selectorList [0].transform.position = new Vector3 (position1.x, position1.y, 0);
+		} else if (count <= 24) {
+			selectorList [0].transform.position = new Vector3 (position1.x - 30, position0.y, 0);
+			selectorList [1].transform.position = new Vector3 (position1.x+30, position1.y, 0);
 		} else {
 			selectorList [0].transform.position = position0;
 			selectorList [1].transform.position = position1;
@@ -415,12 +418,13 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 				Image ima = selectedItem.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
 				GameObject videoFooter = selectedItem.transform.Find ("Footer").transform.Find("Video").gameObject;
 				videoFooter.SetActive (false);
-				// Every other cell's "count/price" label is rewritten with the new count, keeping
-				// the text from the slash on: "3/5" becomes "1/5" after spending 2.
-				int childCount = selectedItem.transform.parent.childCount;
+				// Every cell on the tab's pages that still shows a "count/price" label gets the new
+				// count, keeping the text from the slash on: "3/5" becomes "1/5" after spending 2.
+				Button[] cells = GameObject.Find ("VideoScrollSnap").GetComponentsInChildren<Button> ();
+				int childCount = cells.Length;
 				for (int i = 0; i < childCount; i++) {
-					GameObject child = selectedItem.transform.parent.GetChild (i).gameObject;
-					if (child != selectedItem) {
+					GameObject child = cells [i].gameObject;
+					if (child.transform.Find ("Footer").transform.Find("Video").gameObject.activeSelf) {
 						videoFooter = child.transform.Find ("Footer").transform.Find("Video").gameObject;
 						string stringToRev = videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text;
 						videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text = watchedVideoCount +  stringToRev.Substring(stringToRev.IndexOf("/"));

@@ -17,6 +17,13 @@ public class StorePagesTests
         Launch.InProcess();
         Launch.Frames(50);
         Launch.Press("StoreButton");
+        Vector3 first = Dot(1).transform.position, second = Dot(2).transform.position;
+        Launch.Press("VideoTabButton");
+        HorizontalScrollSnap video = GameObject.Find("VideoScrollSnap").GetComponent<HorizontalScrollSnap>();
+        Assert.Equal((first.x + second.x) / 2, Dot(1).transform.position.x);
+        Launch.Press("GoldTabButton");
+        Assert.Equal(first, Dot(1).transform.position);
+        Assert.Equal(second, Dot(2).transform.position);
         Assert.True(Dot(1).enabled);
         Assert.True(Dot(2).enabled);
         Assert.False(Dot(3).enabled);
@@ -27,6 +34,7 @@ public class StorePagesTests
         Color gold = new Color32(255, 171, 0, 255);
         Assert.Equal(gold, Dot(2).color);
         Assert.NotEqual(gold, Dot(1).color);
+        Assert.Equal(0, video._currentPage);
 
         Button tool = snap.Find("Page2").GetComponentInChildren<Button>();
         tool.onClick.Invoke();

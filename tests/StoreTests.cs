@@ -77,4 +77,14 @@ public class StoreTests
         Assert.Contains("VideoCount: 1/3", Launch.Last(output));
         Assert.Contains("watchedVideoCount\t1", File.ReadAllText(Path.Combine(launch.Directory, "PlayerPrefs.txt")));
     }
+
+    [Fact]
+    public void AVideoUnlockAfterTheTabFillsAgainCountsDownTheToolsStillLocked()
+    {
+        string output = WithCoins(0).Run(Launch.Commands(new[] { "wait 6", "click StoreButton", "click VideoTabButton" }, Launch.Times(5, new[] { "click WatchVideo" }),
+            new[] { "click fork1", "click UnlockButtonVideo", "wait 4", "click GoldTabButton", "click VideoTabButton", "click fork2", "click UnlockButtonVideo" }));
+        string last = Launch.Last(output);
+        Assert.Contains("StoreAnimation", last);
+        Assert.Contains("VideoCount: 0/5", last);
+    }
 }

@@ -50,6 +50,8 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
 
+        public void RemoveAllListeners() { listeners.Clear(); }
+
         public void Invoke()
         {
             foreach (UnityAction call in listeners.ToList())

@@ -1458,7 +1458,7 @@ public class GameManager : MonoBehaviour
             // The count advances and today's date is stored, so the screen stays hidden until the
             // next calendar day.
             prefs.SetDailyRewardDayCount(prefs.GetDailyRewardDayCount() + 1);
-            prefs.SetDailyRewardLastDate(DateTime.Now.ToShortDateString());
+            prefs.SetDailyRewardLastDate(DateTime.Now.ToString("M/d/yyyy", CultureInfo.InvariantCulture));
             instance.dailyRewardScreen.SetActive(false);
 
             StartCoroutine(BackToPrevious(awardImage, awardText));

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -89,7 +90,7 @@ public class PlayerPrefsHandler
         if (GetDailyRewardLastDate() == string.Empty)
         {
             // Starting 49 hours in the past makes the first daily reward available immediately.
-            SetDailyRewardLastDate(DateTime.Now.AddHours(-49).ToShortDateString());
+            SetDailyRewardLastDate(DateTime.Now.AddHours(-49).ToString("M/d/yyyy", CultureInfo.InvariantCulture));
         }
 
     }

@@ -38,11 +38,12 @@ public class Launch
     }
 
     /// <summary>
-    /// Starts the scene in this process instead, in a new working directory, as the example does.
+    /// Starts the scene in this process instead, in a new working directory, as the example does,
+    /// on the given culture or the invariant one.
     /// </summary>
-    public static void InProcess()
+    public static void InProcess(string culture = "")
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = new CultureInfo(culture);
         Environment.CurrentDirectory = new Launch().Directory;
         Engine.MakeAsset<object>(() => { Scene.BuildPrefabs(); return null; });
         Engine.RegisterScene("MainGameScene", Scene.Build);

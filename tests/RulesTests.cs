@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using SimpleJSON;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [Collection("InProcess")]
@@ -57,6 +59,17 @@ public class RulesTests
         Assert.Equal("bossSword,knife1,knife2", read.GetUnlockedToolList());
         Assert.True(prefs.GetTermsAndCondition());
         Assert.True(File.Exists(Path.Combine(Environment.CurrentDirectory, "PlayerPrefs.txt")));
+    }
+
+    [Fact]
+    public void ADayFirstCultureStartsTheSceneAndKeepsTheClaimedRewardForTheDay()
+    {
+        Launch.InProcess("de-DE");
+        Assert.Equal("PIZZA 1", GameObject.Find("LevelText").GetComponent<Text>().text);
+        Launch.Press("DailyClaimButton");
+        Engine.Start("MainGameScene");
+        Assert.Null(GameObject.Find("DailyRewardScreen"));
+        Assert.Equal("PIZZA 1", GameObject.Find("LevelText").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -40,19 +40,17 @@ public class AutoStretchSprite : MonoBehaviour
 
         if (keepAspect)
         {
-            Vector2 spriteRatio = new Vector2(width / height, height / width);
-
             // Uses the larger of the two fill factors so the sprite covers both axes, overflowing
             // on the other.
             if ((worldScreenWidth / width) > (worldScreenHeight / height))
             {
                 xWidth.x = (worldScreenWidth / width);
-                xWidth.y = (xWidth.x * spriteRatio.y);
+                xWidth.y = xWidth.x;
             }
             else
             {
                 xWidth.y = (worldScreenHeight / height);
-                xWidth.x = (xWidth.y * spriteRatio.x);
+                xWidth.x = xWidth.y;
             }
         }
 

@@ -59,4 +59,17 @@ public class EffectsTests
         Launch.Frames(50);
         Assert.True(flying.All(f => f == null));
     }
+
+    [Fact]
+    public void AKeptAspectScalesTheBackgroundEvenlyToCoverTheView()
+    {
+        Launch.InProcess();
+        GameObject background = GameObject.Find("Background");
+        background.GetComponent<SpriteRenderer>().sprite = new Sprite { bounds = new Bounds(Vector3.zero, new Vector3(2, 1, 0)) };
+        background.GetComponent<AutoStretchSprite>().KeepAspectRatio = true;
+        Launch.Frames(1);
+        Vector3 scale = background.transform.localScale;
+        Assert.Equal(scale.x, scale.y);
+        Assert.Equal(Camera.main.orthographicSize * 2, scale.y);
+    }
 }

@@ -122,7 +122,7 @@ public class BoardManager : MonoBehaviour
                  // Throws are blocked during setup, after game over and before the game starts.
                  if (((Time.time - lastClickTime) > catchTime) && !gameManager.IsDoingSetup() && !gameManager.IsGameOver() && gameManager.IsGameStarted())
                 {
-                    if (currentToolCount != gameItem.levelTargetPoint)
+                    if (currentToolCount < gameItem.levelTargetPoint - 1)
                     {
                         // The waiting dummy knife is replaced so a fresh one slides in while the
                         // real knife flies.
@@ -152,9 +152,8 @@ public class BoardManager : MonoBehaviour
         try
         {
             // Even spacing is a random step from 60 up to 360 divided by the item count; a zero
-            // count is turned into 1. When the upper bound is below 60, Random.Next throws and the
-            // catch leaves the circle with no items.
-            int angle = random.Next(60, ((360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount)) + 1));
+            // count is turned into 1. Past six items the step is 360 divided by the count.
+            int angle = random.Next(Math.Min(60, 360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount)), ((360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount)) + 1));
             // Rounded down to a multiple of 5, e.g. 73 becomes 70.
             angle -= angle % 5;
             if (angle >= 180)
@@ -488,7 +487,7 @@ public class BoardManager : MonoBehaviour
         ParticleSystem.MainModule coll = instance.main;
         // Particles get a random colour between the two level chip colours, with 0-255 components
         // scaled to 0-1.
-        coll.startColor = new ParticleSystem.MinMaxGradient(new Color(gameItem.circle.chipColor1R / 256f, gameItem.circle.chipColor1G / 256f, gameItem.circle.chipColor1B / 256f), new Color(gameItem.circle.chipColor2R / 256f, gameItem.circle.chipColor2G / 256f, gameItem.circle.chipColor2B / 256f));
+        coll.startColor = new ParticleSystem.MinMaxGradient(new Color(gameItem.circle.chipColor1R / 255f, gameItem.circle.chipColor1G / 255f, gameItem.circle.chipColor1B / 255f), new Color(gameItem.circle.chipColor2R / 255f, gameItem.circle.chipColor2G / 255f, gameItem.circle.chipColor2B / 255f));
 
         Destroy(instance.gameObject, instance.main.startLifetimeMultiplier);
         return instance;

@@ -30,8 +30,7 @@ public class Notification : SingletonBehaviour<Notification>
     public void SetRepeatNotification()
     {
         DateTime nextNotificationTime = GetClosestSaturday();
-        // Delay is relative to now; GetClosestSaturday never returns a past time except 18:55 to
-        // 19:00 on the current Saturday, giving a negative delay.
+        // Delay is relative to now; GetClosestSaturday never returns a past time.
         TimeSpan value = nextNotificationTime - DateTime.Now;
 
         var notificationParams = new Assets.SimpleAndroidNotifications.NotificationParams
@@ -75,9 +74,9 @@ public class Notification : SingletonBehaviour<Notification>
     {
         var date = DateTime.Today;
 
-        // After 18:59 the search starts tomorrow, so a Saturday evening past the slot rolls to
+        // From 18:55 the search starts tomorrow, so a Saturday evening past the slot rolls to
         // next week.
-        if (DateTime.Now.Hour > 18)
+        if (DateTime.Now >= date.AddHours(18).AddMinutes(55))
         {
             date = date.AddDays(1);
         }

@@ -25,7 +25,7 @@ public class Tool : MonoBehaviour {
 		}
 
 		// A tag of "other" takes this branch on any collision, not just the circle.
-		if ((collision.transform.tag == "circle" && transform.tag != "enemy") || transform.tag == "other") {
+		if ((collision.transform.tag == "circle" && transform.tag != "enemy" && transform.tag != "award") || transform.tag == "other") {
 			subTool.SetActive (true);
 
 			if (!isMuted)

@@ -153,7 +153,8 @@ public class BoardManager : MonoBehaviour
         {
             // Even spacing is a random step from 60 up to 360 divided by the item count; a zero
             // count is turned into 1. Past six items the step is 360 divided by the count.
-            int angle = random.Next(Math.Min(60, 360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount)), ((360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount)) + 1));
+            int evenAngle = 360 / (gameItem.awardCount + gameItem.enemyCount==0?1: gameItem.awardCount + gameItem.enemyCount);
+            int angle = random.Next(Math.Min(60, evenAngle), evenAngle + 1);
             // Rounded down to a multiple of 5, e.g. 73 becomes 70.
             angle -= angle % 5;
             if (angle >= 180)

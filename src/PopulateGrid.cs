@@ -424,8 +424,8 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 				int childCount = cells.Length;
 				for (int i = 0; i < childCount; i++) {
 					GameObject child = cells [i].gameObject;
-					if (child.transform.Find ("Footer").transform.Find("Video").gameObject.activeSelf) {
-						videoFooter = child.transform.Find ("Footer").transform.Find("Video").gameObject;
+					videoFooter = child.transform.Find ("Footer").transform.Find("Video").gameObject;
+					if (videoFooter.activeSelf) {
 						string stringToRev = videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text;
 						videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text = watchedVideoCount +  stringToRev.Substring(stringToRev.IndexOf("/"));
 					}

@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour
     { 
         try
         {
-            SingletonBehaviour<GPGSController>.instance.InitializeGooglePlayGames();
+            GPGSController.instance.InitializeGooglePlayGames();
             instance.StartCoroutine(CallBanner());
         }
         catch (Exception e)
@@ -144,9 +144,9 @@ public class GameManager : MonoBehaviour
         // The banner waits 10 seconds and appears only if banners are not turned off, remote
         // config allows it, and the player is still on the main menu with the store closed.
         yield return new WaitForSeconds(10);
-        if (!prefs.GetNoBanner() && SingletonBehaviour<FirebaseController>.instance.GetBannerAdValue() && !storeScreen.activeSelf && mainMenuScreen.activeSelf)
+        if (!prefs.GetNoBanner() && FirebaseController.instance.GetBannerAdValue() && !storeScreen.activeSelf && mainMenuScreen.activeSelf)
         { 
-            SingletonBehaviour<AdmobController>.instance.BannerShow();
+            AdmobController.instance.BannerShow();
         }
     }
 
@@ -201,7 +201,7 @@ public class GameManager : MonoBehaviour
                 instance.supportScreen.SetActive(false);
 
                 // Start game again if we are not on mainmenu while pressing escape button. 
-                SingletonBehaviour<AdmobController>.instance.BannerShow();
+                AdmobController.instance.BannerShow();
                 if (!instance.gameOver && !instance.mainMenuScreen.activeSelf)
                     instance.SetGameStarted(true);
             }
@@ -295,7 +295,7 @@ public class GameManager : MonoBehaviour
                 instance.SetGameStarted(true);
             }
             panel.SetActive(false);
-            SingletonBehaviour<AdmobController>.instance.BannerShow();
+            AdmobController.instance.BannerShow();
         }
     }
 
@@ -577,8 +577,8 @@ public class GameManager : MonoBehaviour
         try
         {
             // Leaderboard reporting must not break the game-over flow, so its errors are dropped.
-            SingletonBehaviour<GPGSController>.instance.ReportScore2Leaderboard(userItem.sessionScore);
-            SingletonBehaviour<GPGSController>.instance.ReportLevel2Leaderboard(userItem.maxLevel);
+            GPGSController.instance.ReportScore2Leaderboard(userItem.sessionScore);
+            GPGSController.instance.ReportLevel2Leaderboard(userItem.maxLevel);
         }
         catch (Exception e)
         {
@@ -720,7 +720,7 @@ public class GameManager : MonoBehaviour
         // Goes back to the start of the five-level block, e.g. 14 becomes 10, replayed from 11.
         level -= level % 5 == 0 ? 5 : level % 5;
         // The continue price resets to the remote base amount.
-        instance.goldAmount = SingletonBehaviour<FirebaseController>.instance.GetKeepPlayWithGoldAmount();
+        instance.goldAmount = FirebaseController.instance.GetKeepPlayWithGoldAmount();
         Invoke("Restart", 0);
 
         // To prevent back screen getting opened. Not sure if it's happening or not..
@@ -738,29 +738,29 @@ public class GameManager : MonoBehaviour
             // The first interstitial shows once, when playedLevelCount reaches the remote first-ad
             // level. After that one shows every N played levels, where N comes from remote config.
             // The counter resets each time.
-            if (instance.playedLevelCount == SingletonBehaviour<FirebaseController>.instance.GetFirstFullScreenLevel() && prefs.GetInterstitialAdShown() == 0)
+            if (instance.playedLevelCount == FirebaseController.instance.GetFirstFullScreenLevel() && prefs.GetInterstitialAdShown() == 0)
             {
-                SingletonBehaviour<AdmobController>.instance.InterstitialShow();
+                AdmobController.instance.InterstitialShow();
                 GameManager.prefs.SetInterstitialAdShown(1);
                 instance.playedLevelCount = 0;
             }
-            else if (instance.playedLevelCount % SingletonBehaviour<FirebaseController>.instance.GetInterstitialAdShowLevelCount() == 0 && instance.playedLevelCount != 0)
+            else if (instance.playedLevelCount % FirebaseController.instance.GetInterstitialAdShowLevelCount() == 0 && instance.playedLevelCount != 0)
             {
-                SingletonBehaviour<AdmobController>.instance.InterstitialShow();
+                AdmobController.instance.InterstitialShow();
                 instance.playedLevelCount = 0;
             }
         }
         // A rate or info prompt appears only on a newly reached level, where maxLevel + 1 equals
         // level. Replays never show one.
-        if(userItem.maxLevel + 1 == SingletonBehaviour<FirebaseController>.instance.GetRateScreenShowLevel1() && userItem.maxLevel + 1 == level)
+        if(userItem.maxLevel + 1 == FirebaseController.instance.GetRateScreenShowLevel1() && userItem.maxLevel + 1 == level)
         {
             instance.rateScreen.SetActive(true);
         }
-        else if (userItem.maxLevel + 1 == SingletonBehaviour<FirebaseController>.instance.GetRateScreenShowLevel2() && userItem.maxLevel + 1 == level)
+        else if (userItem.maxLevel + 1 == FirebaseController.instance.GetRateScreenShowLevel2() && userItem.maxLevel + 1 == level)
         {
             instance.rateScreen.SetActive(true);
         }
-        else if (userItem.maxLevel + 1 == SingletonBehaviour<FirebaseController>.instance.GetRateScreenShowLevel3() && userItem.maxLevel + 1 == level)
+        else if (userItem.maxLevel + 1 == FirebaseController.instance.GetRateScreenShowLevel3() && userItem.maxLevel + 1 == level)
         {
             instance.rateScreen.SetActive(true);
         }
@@ -831,7 +831,7 @@ public class GameManager : MonoBehaviour
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
 
             // Ad failures are dropped so the continue screen stays usable.
-            SingletonBehaviour<AdmobController>.instance.ShowRewardBasedVideo(RewardType.CONTINUE);
+            AdmobController.instance.ShowRewardBasedVideo(RewardType.CONTINUE);
         }
         catch (Exception e)
         {
@@ -844,7 +844,7 @@ public class GameManager : MonoBehaviour
         try
         {
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-            SingletonBehaviour<AdmobController>.instance.ShowRewardBasedVideo(RewardType.DAILY_REWARD_PRIZE);
+            AdmobController.instance.ShowRewardBasedVideo(RewardType.DAILY_REWARD_PRIZE);
         }
         catch (Exception e)
         {
@@ -885,7 +885,7 @@ public class GameManager : MonoBehaviour
         try
         {
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-            SingletonBehaviour<AdmobController>.instance.ShowRewardBasedVideo(RewardType.RESTART_PRIZE);
+            AdmobController.instance.ShowRewardBasedVideo(RewardType.RESTART_PRIZE);
         }
         catch (Exception e)
         {
@@ -898,7 +898,7 @@ public class GameManager : MonoBehaviour
         try
         {
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-            SingletonBehaviour<AdmobController>.instance.ShowRewardBasedVideo(RewardType.STORE_GOLD_PRIZE);
+            AdmobController.instance.ShowRewardBasedVideo(RewardType.STORE_GOLD_PRIZE);
         }
         catch (Exception e)
         {
@@ -911,7 +911,7 @@ public class GameManager : MonoBehaviour
         try
         {
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-            SingletonBehaviour<AdmobController>.instance.ShowRewardBasedVideo(RewardType.STORE_VIDEO_PRIZE);
+            AdmobController.instance.ShowRewardBasedVideo(RewardType.STORE_VIDEO_PRIZE);
         }
         catch (Exception e)
         {
@@ -990,8 +990,8 @@ public class GameManager : MonoBehaviour
     {
         // Increments the store video count before the tabs are refreshed.
         prefs.IncreaseWatchedVideoCount();
-        SingletonBehaviour<AdjustTabs>.instance.SetVideoIsPopulated(false);
-        SingletonBehaviour<AdjustTabs>.instance.VideoClicked();
+        AdjustTabs.instance.SetVideoIsPopulated(false);
+        AdjustTabs.instance.VideoClicked();
 
         AnalyticsEvent.Custom("Store_Fork_RV",
                 new Dictionary<string, object>()
@@ -1014,9 +1014,9 @@ public class GameManager : MonoBehaviour
             // The price rises by the base after each paid continue, up to three times the base.
             // With a base of 100 it goes 100, 200, 300. At 300 the gold-continue button on the
             // final screen is hidden.
-            if (instance.goldAmount < SingletonBehaviour<FirebaseController>.instance.GetKeepPlayWithGoldAmount() * 3)
+            if (instance.goldAmount < FirebaseController.instance.GetKeepPlayWithGoldAmount() * 3)
             {
-                instance.goldAmount += SingletonBehaviour<FirebaseController>.instance.GetKeepPlayWithGoldAmount();
+                instance.goldAmount += FirebaseController.instance.GetKeepPlayWithGoldAmount();
             }
             else
             {
@@ -1095,7 +1095,7 @@ public class GameManager : MonoBehaviour
         // Sends the quit dialog to the back so it cannot cover other panels.
         instance.quitScreen.transform.SetAsFirstSibling();
         userItem.sessionScore = 0;
-        instance.goldAmount = SingletonBehaviour<FirebaseController>.instance.GetKeepPlayWithGoldAmount();
+        instance.goldAmount = FirebaseController.instance.GetKeepPlayWithGoldAmount();
         instance.playedLevelCount = 0;
         // Rewinds to the start of the saved max block, as in Awake.
         level = prefs.GetMaxLevel() - prefs.GetMaxLevel() % 5;
@@ -1214,7 +1214,7 @@ public class GameManager : MonoBehaviour
             instance.SetGameStarted(true);
         }
         instance.storeScreen.SetActive(false);
-        SingletonBehaviour<AdmobController>.instance.BannerShow();
+        AdmobController.instance.BannerShow();
     }
 
     public void ShopScreen()
@@ -1232,7 +1232,7 @@ public class GameManager : MonoBehaviour
     {
         SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
 
-        SingletonBehaviour<AdmobController>.instance.BannerHide();
+        AdmobController.instance.BannerHide();
         instance.storeScreen.SetActive(true);
         instance.storeScreen.transform.SetAsLastSibling();
     }
@@ -1242,7 +1242,7 @@ public class GameManager : MonoBehaviour
         try
         {
             SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
-            SingletonBehaviour<GPGSController>.instance.ShowLeaderboard();
+            GPGSController.instance.ShowLeaderboard();
         }
         catch (Exception e)
         {
@@ -1265,7 +1265,7 @@ public class GameManager : MonoBehaviour
         instance.levelScreen.SetActive(true);
         instance.mainMenuScreen.SetActive(false);
 
-        SingletonBehaviour<AdmobController>.instance.BannerHide();
+        AdmobController.instance.BannerHide();
         if (prefs.GetMusicSettings())
         {
             SoundManager.instance.PlayMusic();
@@ -1660,7 +1660,7 @@ public class GameManager : MonoBehaviour
     {
         SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
         prefs.SetNoBanner(true);
-        SingletonBehaviour<AdmobController>.instance.BannerHide();
+        AdmobController.instance.BannerHide();
         Debug.Log("You received No Banner!");
     }
 

@@ -99,7 +99,7 @@ public class Notification : SingletonBehaviour<Notification>
         DateTime nextNotificationTime = System.DateTime.Now;
         DateTime now = System.DateTime.Now;
 
-        int localDaysValue = SingletonBehaviour<FirebaseController>.instance.GetLocalNotifAfterDaysValue();
+        int localDaysValue = FirebaseController.instance.GetLocalNotifAfterDaysValue();
         // With a value of 1, Thursday yields Saturday 18:55 instead of Friday.
         if (now.DayOfWeek == DayOfWeek.Thursday)
         {

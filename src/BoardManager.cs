@@ -55,7 +55,7 @@ public class BoardManager : MonoBehaviour
 
         // Levels come in groups of five, so level 7 shows 2 and level 10 shows 5 rather than 0.
         levelText.text = gameItem.circle.circleName.ToUpper() + " " + (GameManager.GetCurrentLevel() % 5==0 ?5:GameManager.GetCurrentLevel() % 5);
-        levelText.GetComponent<Text>().color = GetColorFromString(gameItem.circle.part.fontColor);
+        levelText.color = GetColorFromString(gameItem.circle.part.fontColor);
 
         //headerImage
         GameObject headerImage = GameObject.Find("HeaderImage");
@@ -173,11 +173,11 @@ public class BoardManager : MonoBehaviour
                 // their quota is full.
                 if (awardCount < gameItem.awardCount && chance > 5)
                 {
-                    GameObject award = initializeAwardWithAngle(instance, angle * (awardCount++ + enemyCount));
+                    initializeAwardWithAngle(instance, angle * (awardCount++ + enemyCount));
                 }
                 else if (enemyCount < gameItem.enemyCount)
                 {
-                    GameObject enem = initializeEnemyToolWithAngle(instance, angle * (enemyCount++ + awardCount));
+                    initializeEnemyToolWithAngle(instance, angle * (enemyCount++ + awardCount));
                 }
             }
         }
@@ -216,8 +216,8 @@ public class BoardManager : MonoBehaviour
     public GameObject initializeOtherToolWithAngle(Vector3 pos)
     {
         GameObject instance = Instantiate(preparedTool);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
 
         instance.transform.localPosition = pos;
         instance.transform.localEulerAngles = GetEulerAngles(instance.transform, 180, true);
@@ -231,8 +231,8 @@ public class BoardManager : MonoBehaviour
     public GameObject initializeToolParentWithAngle(Vector3 pos)
     {
         GameObject instance = Instantiate(tool);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
 
         instance.transform.localPosition = pos;
         instance.transform.localEulerAngles = GetEulerAngles(instance.transform, 180, true);
@@ -247,8 +247,8 @@ public class BoardManager : MonoBehaviour
     GameObject initializeEnemyToolWithAngle(GameObject circle, int angle)
     {
         GameObject instance = Instantiate(enemyTool);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
 
         instance.transform.parent = circle.transform;
         instance.transform.localPosition = GetAngularPositions(angle, true, gameItem.circle.colliderPosX, gameItem.circle.colliderPosY);
@@ -262,8 +262,8 @@ public class BoardManager : MonoBehaviour
     GameObject initializeAwardWithAngle(GameObject circle, int angle)
     {
         GameObject instance = Instantiate(award);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(gameItem.awardPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(gameItem.awardPath, typeof(Sprite)) as Sprite;
 
         instance.transform.parent = circle.transform;
         instance.transform.localPosition = GetAngularPositions(angle, false, gameItem.circle.colliderPosX, gameItem.circle.colliderPosY);
@@ -319,8 +319,8 @@ public class BoardManager : MonoBehaviour
     public void initializeDummyTool()
     {
         GameObject instance = Instantiate(dummyTool);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
         instance.name = "toolDummy";
 
         instance.transform.SetParent(boardHolder);
@@ -331,8 +331,8 @@ public class BoardManager : MonoBehaviour
     GameObject initializeTool()
     {
         GameObject instance = Instantiate(tool);
-        SpriteRenderer untitled = instance.GetComponent<SpriteRenderer>();
-        untitled.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
+        SpriteRenderer spriteRenderer = instance.GetComponent<SpriteRenderer>();
+        spriteRenderer.sprite = Resources.Load(toolPath, typeof(Sprite)) as Sprite;
 
         // Spawned near the bottom edge of the camera and pushed upward by force; hits are reported
         // back through OnKnifeSuccessfullyHit.
@@ -451,7 +451,7 @@ public class BoardManager : MonoBehaviour
     /// </summary>
     IEnumerator FadeImage(bool repeatFade)
     {
-        GameObject levelScreen = GameObject.Find("circle");
+        GameObject circle = GameObject.Find("circle");
         int repeat = 1;
         if (repeatFade)
             repeat = 5;
@@ -459,8 +459,8 @@ public class BoardManager : MonoBehaviour
         {
             for (float i = 0.15f; i >= 0; i -= Time.deltaTime)
             {
-                levelScreen.GetComponent<SpriteRenderer>().color = new Color(1, i, 1, 1);
-                levelScreen.GetComponent<SpriteRenderer>().color = new Color(1, 1 - i, 1, 1);
+                circle.GetComponent<SpriteRenderer>().color = new Color(1, i, 1, 1);
+                circle.GetComponent<SpriteRenderer>().color = new Color(1, 1 - i, 1, 1);
 
                 yield return null;
             }
@@ -482,13 +482,13 @@ public class BoardManager : MonoBehaviour
     ParticleSystem instantiateChipEffect(ParticleSystem prefab, Vector3 position)
     {
         ParticleSystem instance = Instantiate(prefab, position, Quaternion.identity);
-        ParticleSystemRenderer rnd = instance.GetComponent<ParticleSystemRenderer>();
-        rnd.material = Resources.Load(gameItem.circle.materialPath) as Material;
+        ParticleSystemRenderer particleRenderer = instance.GetComponent<ParticleSystemRenderer>();
+        particleRenderer.material = Resources.Load(gameItem.circle.materialPath) as Material;
 
-        ParticleSystem.MainModule coll = instance.main;
+        ParticleSystem.MainModule main = instance.main;
         // Particles get a random colour between the two level chip colours, with 0-255 components
         // scaled to 0-1.
-        coll.startColor = new ParticleSystem.MinMaxGradient(new Color(gameItem.circle.chipColor1R / 255f, gameItem.circle.chipColor1G / 255f, gameItem.circle.chipColor1B / 255f), new Color(gameItem.circle.chipColor2R / 255f, gameItem.circle.chipColor2G / 255f, gameItem.circle.chipColor2B / 255f));
+        main.startColor = new ParticleSystem.MinMaxGradient(new Color(gameItem.circle.chipColor1R / 255f, gameItem.circle.chipColor1G / 255f, gameItem.circle.chipColor1B / 255f), new Color(gameItem.circle.chipColor2R / 255f, gameItem.circle.chipColor2G / 255f, gameItem.circle.chipColor2B / 255f));
 
         Destroy(instance.gameObject, instance.main.startLifetimeMultiplier);
         return instance;
@@ -497,7 +497,6 @@ public class BoardManager : MonoBehaviour
     ParticleSystem instantiateShatterEffect(ParticleSystem prefab, Vector3 position)
     {
         ParticleSystem instance = Instantiate(prefab, position, Quaternion.identity);
-        ParticleSystem.MainModule coll = instance.main;
 
         Destroy(instance.gameObject, instance.main.startLifetimeMultiplier);
         return instance;
@@ -510,7 +509,6 @@ public class BoardManager : MonoBehaviour
 
     public void PlayShatterEffect()
     {
-        GameObject stats = GameObject.Find("circle");
     }
     public void PlayAwardEffect()
     {
@@ -566,11 +564,11 @@ public class BoardManager : MonoBehaviour
     /// </summary>
     public void PlayFinalEffect()
     {
-        GameObject stats = GameObject.Find("circle");
+        GameObject circle = GameObject.Find("circle");
         // The sound comes from the level data for the current level, indexed from 1.
         SoundManager.instance.PlaySingle(Instantiate(Resources.Load(GameManager.gameItem[GameManager.GetCurrentLevel() - 1].circle.soundFolder + "finalSound")) as AudioClip);
         List<Transform> children = new List<Transform>();
-        foreach (Transform child in stats.transform)
+        foreach (Transform child in circle.transform)
         {
             child.gameObject.AddComponent<FlyScript>();
             children.Add(child);
@@ -580,7 +578,7 @@ public class BoardManager : MonoBehaviour
         children.ForEach(t => { t.SetParent(boardHolder); });
         try
         {
-            animation = Instantiate(stats.GetComponent<Circle>().spineAnimation);
+            animation = Instantiate(circle.GetComponent<Circle>().spineAnimation);
             animation.transform.SetParent(boardHolder.transform);
             animation.SetActive(true);
         }
@@ -588,6 +586,6 @@ public class BoardManager : MonoBehaviour
         {
 
         }
-        stats.SetActive(false);
+        circle.SetActive(false);
     }
 }

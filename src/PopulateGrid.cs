@@ -223,9 +223,9 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 		for (int i = 0; i < storeToolItems.Count && i != numberOfPages * 12; i++) {
 			GameObject newObject = Instantiate (toolPrefab, i/12 == 0 ? grid1.GetComponentInChildren<GridLayoutGroup>().transform : i/12 == 1? grid2.GetComponentInChildren<GridLayoutGroup>().transform : grid3.GetComponentInChildren<GridLayoutGroup>().transform);
 			newObject.name = storeToolItems [i].name;
-			Image im = newObject.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
-			im.sprite = Resources.Load (storeToolItems[i].toolPath, typeof(Sprite)) as Sprite;
-			im.preserveAspect = true;
+			Image toolImage = newObject.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
+			toolImage.sprite = Resources.Load (storeToolItems[i].toolPath, typeof(Sprite)) as Sprite;
+			toolImage.preserveAspect = true;
 			Text freeText = newObject.transform.Find ("Footer").transform.Find("Free").GetComponent<Text>();
 			GameObject goldFooter = newObject.transform.Find ("Footer").transform.Find("Gold").gameObject;
 			GameObject videoFooter = newObject.transform.Find ("Footer").transform.Find("Video").gameObject;
@@ -257,8 +257,8 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 				goldFooter.SetActive (false);
 				videoFooter.SetActive (false);
 				bossFooter.SetActive (false);
-				Image im1 = im.transform.Find ("Mask").GetComponent<Image>();
-				im1.gameObject.SetActive (false);
+				Image mask = toolImage.transform.Find ("Mask").GetComponent<Image>();
+				mask.gameObject.SetActive (false);
 			} else {
 				freeText.enabled=false;
 				if(storeToolItems [i].isFree){
@@ -297,17 +297,17 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 			}
 		}
 	}
-	public void PageClicked(int pNumber)
+	public void PageClicked(int pageNumber)
 	{
 		// _currentPage is set first because ChangePage reads it to pick the dot to colour.
-		HSS._currentPage = pNumber;
-		HSS.GoToScreen (pNumber);
+		HSS._currentPage = pageNumber;
+		HSS.GoToScreen (pageNumber);
 		ChangePage();
 	}
 
-	public void PageChanged(int pNumber)
+	public void PageChanged(int pageNumber)
 	{
-		HSS._currentPage = pNumber;
+		HSS._currentPage = pageNumber;
 		ChangePage();
 	}
 
@@ -360,7 +360,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 			selectedImage.color = new Color32 (137, 209, 209, 150);
 		}
 
-		StoreToolItem item = GetClickedPath (clicked.name);
+		StoreToolItem item = GetStoreToolItem (clicked.name);
 
 		selectedTool.GetComponent<Image> ().sprite = Resources.Load (item.toolPath, typeof(Sprite)) as Sprite;
 		// Picking an owned tool equips and saves it immediately; an unowned tool is only
@@ -400,7 +400,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 	}
 
 	public void SellWithVideo(){
-		StoreToolItem item = GetClickedPath (selectedItem.name);
+		StoreToolItem item = GetStoreToolItem (selectedItem.name);
 
 		// Ownership and video credit are checked again in case the count changed after the button
 		// was shown.
@@ -415,7 +415,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 				GameManager.WriteUserItemsToFile ();
 				selectedMainTool.GetComponent<Image> ().sprite = selectedTool.GetComponent<Image> ().sprite;
 				GameManager.RevokeBoardAgain();
-				Image ima = selectedItem.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
+				Image toolImage = selectedItem.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
 				GameObject videoFooter = selectedItem.transform.Find ("Footer").transform.Find("Video").gameObject;
 				videoFooter.SetActive (false);
 				// Every cell on the tab's pages that still shows a "count/price" label gets the new
@@ -426,12 +426,12 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 					GameObject child = cells [i].gameObject;
 					videoFooter = child.transform.Find ("Footer").transform.Find("Video").gameObject;
 					if (videoFooter.activeSelf) {
-						string stringToRev = videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text;
-						videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text = watchedVideoCount +  stringToRev.Substring(stringToRev.IndexOf("/"));
+						string countText = videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text;
+						videoFooter.transform.Find ("VideoCount").GetComponent<Text> ().text = watchedVideoCount +  countText.Substring(countText.IndexOf("/"));
 					}
 				}
-				Image im = ima.transform.Find ("Mask").GetComponent<Image>();
-				im.gameObject.SetActive (false);
+				Image mask = toolImage.transform.Find ("Mask").GetComponent<Image>();
+				mask.gameObject.SetActive (false);
 				SoundManager.instance.PlaySingle(Resources.Load("Sounds/lock") as AudioClip);
 				// The other tab panels are activated but moved off screen so the celebration shows
 				// over the video tab alone; ReloadStoreScreen hides them again and moves them
@@ -449,7 +449,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 	}
 
 	public void Sell(){
-		StoreToolItem item = GetClickedPath (selectedItem.name);
+		StoreToolItem item = GetStoreToolItem (selectedItem.name);
 
 		// The gold balance is rechecked here rather than trusting the button state.
 		if (!GameManager.userItem.IsToolInList (selectedItem.name) && GameManager.userItem.totalAward >= item.price) {
@@ -469,11 +469,11 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 				}
 				selectedMainTool.GetComponent<Image> ().sprite = selectedTool.GetComponent<Image> ().sprite;
 				GameManager.RevokeBoardAgain();
-				Image ima = selectedItem.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
+				Image toolImage = selectedItem.transform.Find ("Header").transform.Find ("ToolImage").GetComponent<Image> ();
 				GameObject goldFooter = selectedItem.transform.Find ("Footer").transform.Find("Gold").gameObject;
 				goldFooter.SetActive (false);
-				Image im = ima.transform.Find ("Mask").GetComponent<Image>();
-				im.gameObject.SetActive (false);
+				Image mask = toolImage.transform.Find ("Mask").GetComponent<Image>();
+				mask.gameObject.SetActive (false);
 				SoundManager.instance.PlaySingle(Resources.Load("Sounds/lock") as AudioClip);
 				videoTabs.SetActive(true);
 				videoTabs.transform.position = new Vector2(-1000, -1000);
@@ -495,7 +495,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 	/// Shows the tool for 2 seconds, then fades it out and hands off to ReloadStoreScreen.
 	/// </summary>
 	IEnumerator ShowAnimation(string type){
-		StoreToolItem clickedItem = GetClickedPath (selectedItem.name);
+		StoreToolItem clickedItem = GetStoreToolItem (selectedItem.name);
 		storeAnimation.SetActive (true);
 		AdmobController.instance.BannerHide ();
 		SoundManager.instance.PlaySingle(Resources.Load("Sounds/tada") as AudioClip);
@@ -535,7 +535,7 @@ public class PopulateGrid : SingletonBehaviour<PopulateGrid>
 	/// <summary>
 	/// Returns the first catalog entry with that name, or null if none matches.
 	/// </summary>
-	private StoreToolItem GetClickedPath(string name){
+	private StoreToolItem GetStoreToolItem(string name){
 		foreach (StoreToolItem item in storeToolItemList) {
 			if(item.name == name){
 				return item;

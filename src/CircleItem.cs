@@ -38,7 +38,7 @@ public class CircleItem
     //Colors
     public int chipColor1R;
     /// <summary>
-    /// Chip colours are 0-255 components, divided by 256 when used.
+    /// Chip colours are 0-255 components, divided by 255 when used.
     /// </summary>
     public int chipColor1G;
     public int chipColor1B;

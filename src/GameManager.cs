@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Spine is antialized in pixel resolutions. So calibrating later is useful when
+    /// Spine is antialiased in pixel resolutions. So calibrating later is useful when
     /// transcoding. "doingSetup" is useful to prevent flickering screen..
     /// </summary>
     private static void SpineCalibration()
@@ -259,7 +259,7 @@ public class GameManager : MonoBehaviour
             }
         }
 
-        //Close scene if clicked outside the schene
+        //Close scene if clicked outside the scene
         if (!instance.gameStarted && !termsAndConditions.activeSelf)
         {
             CloseIfClickedOutside(instance.settingsScreen);
@@ -300,7 +300,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Ä°nitialize game settings. For now, reading game info from jsons
+    /// Initialize game settings. For now, reading game info from jsons
     /// </summary>
     private void InitGame()
     {
@@ -681,7 +681,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// We arange final screen scores currently just after losing the game.
+    /// We arrange final screen scores currently just after losing the game.
     /// </summary>
     public void GameOver()
     {
@@ -878,7 +878,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// get prize instead of continuing game after videoo
+    /// get prize instead of continuing game after video
     /// </summary>
     public void GetPrizeWithVideo()
     {
@@ -1117,7 +1117,7 @@ public class GameManager : MonoBehaviour
 
 
     /// <summary>
-    /// Migh defore starting game, ut might cause TTI times high. ( a couple of seconds)
+    /// Might before starting game, but might cause TTI times high. ( a couple of seconds)
     /// </summary>
     /// <returns></returns>
     IEnumerator MainScreenLoader()
@@ -1434,7 +1434,7 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Increase Gold amount based on coefficient ( 1 or 2 - mind if watched advertisment )
+    /// Increase Gold amount based on coefficient ( 1 or 2 - mind if watched advertisement )
     /// </summary>
     /// <param name="coefficient"></param>
     public void GetDailyPrize(int coefficient)
@@ -1745,9 +1745,9 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Get current giame item from circle model
+    /// Get current game item from circle model
     /// </summary>
-    /// <returns>Giga Item</returns>
+    /// <returns>Game Item</returns>
     public static GameItem GetCurrentGameItem()
     {
         return (gameItem.Capacity > 0 ? gameItem[level - 1] : null);

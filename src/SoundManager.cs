@@ -15,7 +15,7 @@ public class SoundManager : MonoBehaviour {
 	public AudioSource softSfxSource;
 	public AudioSource woodenSfxSource;
 	public AudioSource coinSfxSource;
-	public AudioSource finalSfxSource; //source for ad-hock sound
+	public AudioSource finalSfxSource; //source for ad-hoc sound
 	public AudioSource musicSource;
 	private PlayerPrefsHandler prefs;
 	public float lowPitchRange = .95f;

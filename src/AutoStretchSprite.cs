@@ -36,7 +36,7 @@ public class AutoStretchSprite : MonoBehaviour
         // 10 and width 5.625.
         var worldScreenWidth = (worldScreenHeight / Screen.height) * Screen.width;
 
-        Vector3 xWidth = new Vector3(1, 1, 1);
+        Vector3 scale = new Vector3(1, 1, 1);
 
         if (keepAspect)
         {
@@ -44,22 +44,22 @@ public class AutoStretchSprite : MonoBehaviour
             // on the other.
             if ((worldScreenWidth / width) > (worldScreenHeight / height))
             {
-                xWidth.x = (worldScreenWidth / width);
-                xWidth.y = xWidth.x;
+                scale.x = (worldScreenWidth / width);
+                scale.y = scale.x;
             }
             else
             {
-                xWidth.y = (worldScreenHeight / height);
-                xWidth.x = xWidth.y;
+                scale.y = (worldScreenHeight / height);
+                scale.x = scale.y;
             }
         }
 
         else
         {
-            xWidth.x = (worldScreenWidth / width);
-            xWidth.y = (worldScreenHeight / height);
+            scale.x = (worldScreenWidth / width);
+            scale.y = (worldScreenHeight / height);
         }
 
-        transform.localScale = xWidth;
+        transform.localScale = scale;
     }
 }

@@ -482,12 +482,12 @@ public class GameManager : MonoBehaviour
             if (!instance.isForkFightAnimated)
             {
                 instance.storeButton.SetActive(false);
-                var orjPos = forkFightImage.transform.position;
+                var originalPos = forkFightImage.transform.position;
                 // Starts the logo 1000 units above its place and tweens it back down over 0.2 s.
                 instance.forkFightImage.transform.position = new Vector3(instance.forkFightImage.transform.position.x,
                     instance.forkFightImage.transform.position.y + 1000);
                 SoundManager.instance.PlaySingle(Resources.Load("Sounds/swipe") as AudioClip);
-                LeanTween.moveY(instance.forkFightImage, orjPos.y, 0.2f);
+                LeanTween.moveY(instance.forkFightImage, originalPos.y, 0.2f);
                 instance.StartCoroutine(FadeImage(true));
                 instance.StartCoroutine(WaitAndShowToolImage());
                 instance.StartCoroutine(WaitAndShowButtons());
@@ -1372,14 +1372,14 @@ public class GameManager : MonoBehaviour
         SoundManager.instance.PlaySingle(Resources.Load("Sounds/button") as AudioClip);
         // isProcessing lets only one share chooser be open until the app regains focus.
         if (!instance.isProcessing)
-            instance.StartCoroutine(instance.ShareTextInAnroid());
+            instance.StartCoroutine(instance.ShareTextInAndroid());
     }
 
     /// <summary>
     /// Share on screen text
     /// </summary>
     /// <returns></returns>
-    public IEnumerator ShareTextInAnroid()
+    public IEnumerator ShareTextInAndroid()
     {
         string shareSubject = "I challenge you to beat my new score in Fork Fight.";
         string shareMessage = "My New Score : " + userItem.sessionScore + " Dare To Beat Me?\nhttp://forkfight.example/share";
@@ -1614,8 +1614,8 @@ public class GameManager : MonoBehaviour
         var playButton = GameObject.Find("PlayButton");
         var leaderBoardButton = GameObject.Find("MainLeaderBoardButton");
         var shopButton = GameObject.Find("MainShopButton");
-        var txt = GameObject.Find("PlayText");
-        txt.SetActive(false);
+        var playText = GameObject.Find("PlayText");
+        playText.SetActive(false);
         playButton.GetComponent<Image>().color = new Color(1, 1, 1, 0);
         leaderBoardButton.GetComponent<Image>().color = new Color(1, 1, 1, 0);
         shopButton.GetComponent<Image>().color = new Color(1, 1, 1, 0);
@@ -1628,7 +1628,7 @@ public class GameManager : MonoBehaviour
         playButton.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         leaderBoardButton.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         shopButton.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-        txt.SetActive(true);
+        playText.SetActive(true);
         LeanTween.moveX(leaderBoardButton.gameObject, posL.x, 0.2f);
         LeanTween.moveX(shopButton.gameObject, posS.x, 0.25f);
     }
@@ -1914,10 +1914,10 @@ public class GameManager : MonoBehaviour
                 Vector3 direction = (lines[j]["direction"].Value == "f" ? Vector3.forward : Vector3.back);
                 float angle = lines[j]["angle"].AsFloat;
                 float time = lines[j]["time"].AsFloat;
-                var tweenEncoder = lines[j]["tweenType"].Value;
+                var tweenTypeName = lines[j]["tweenType"].Value;
                 // The name must match a LeanTweenType member exactly, or Enum.Parse throws and
                 // loading stops.
-                LeanTweenType tweenType = (LeanTweenType)Enum.Parse(typeof(LeanTweenType), tweenEncoder);
+                LeanTweenType tweenType = (LeanTweenType)Enum.Parse(typeof(LeanTweenType), tweenTypeName);
                 var delayTime = lines[j]["delayTime"].AsFloat;
                 AnimationLine line = new AnimationLine(direction, angle, time, tweenType, delayTime);
                 animation.list.Add(line);

@@ -53,8 +53,8 @@ public abstract class MovingObject : MonoBehaviour {
         // Loops until the mover reaches end exactly, moving via the rigidbody each frame.
         while(sqrRemainingDistance>float.Epsilon)
         {
-            Vector3 newPostion = Vector3.MoveTowards(rb.position, end, inverseMoveTime * Time.deltaTime);
-            rb.MovePosition(newPostion);
+            Vector3 newPosition = Vector3.MoveTowards(rb.position, end, inverseMoveTime * Time.deltaTime);
+            rb.MovePosition(newPosition);
 
             sqrRemainingDistance = (transform.position - end).sqrMagnitude;
             yield return null;

@@ -8,10 +8,10 @@ public class NoThanksButton : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine(SetEnabledAfterTwoSeconds());
+        StartCoroutine(SetEnabledAfterThreeSeconds());
     }
 
-    IEnumerator SetEnabledAfterTwoSeconds()
+    IEnumerator SetEnabledAfterThreeSeconds()
     {
         // Hides the button and its text and blocks clicks; after three seconds the click and text
         // return, but the image stays transparent.

@@ -23,7 +23,7 @@ public class Notification : SingletonBehaviour<Notification>
 
     public void CancelNotifications()
     {
-        Assets.SimpleAndroidNotifications.NotificationManager.CancelAll();
+        NotificationManager.CancelAll();
 
     }
 
@@ -33,7 +33,7 @@ public class Notification : SingletonBehaviour<Notification>
         // Delay is relative to now; GetClosestSaturday never returns a past time.
         TimeSpan value = nextNotificationTime - DateTime.Now;
 
-        var notificationParams = new Assets.SimpleAndroidNotifications.NotificationParams
+        var notificationParams = new NotificationParams
         {
             Id = 1,
             Delay = value,
@@ -43,7 +43,7 @@ public class Notification : SingletonBehaviour<Notification>
             Sound = true,
             Vibrate = true,
             Light = true,
-            SmallIcon = Assets.SimpleAndroidNotifications.NotificationIcon.Star,
+            SmallIcon = NotificationIcon.Star,
             SmallIconColor = new Color(0f, 0.6f, 1f),
             LargeIcon = "app_icon"
         };
@@ -53,8 +53,6 @@ public class Notification : SingletonBehaviour<Notification>
 
     public void SetNextDayNotification()
     {
-        DateTime today = DateTime.Today;
-
         DateTime nextNotificationTime = GetNextNotificationTime();
         TimeSpan value = nextNotificationTime - DateTime.Now;
         NotificationManager.SendWithAppIcon(

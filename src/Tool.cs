@@ -88,7 +88,7 @@ public class Tool : MonoBehaviour {
 			GetComponent<Rigidbody2D> ().constraints = RigidbodyConstraints2D.FreezeRotation;
 			// The middle contact point picks the fall side: x>0 falls to (3,-16), x<0 to (-3,-16),
 			// exactly 0 straight down; each tool is destroyed on arrival and a new dummy is made.
-			Vector3 pos = (Vector3)collision.contacts[collision.contacts.Length/2].point;
+			Vector3 pos = collision.contacts[collision.contacts.Length/2].point;
 			if (pos.x > 0f)
 			{
 				LeanTween.move (gameObject, new Vector3 (3f, -16f, 0f), 1.2f).setDestroyOnComplete(true).

@@ -29,11 +29,11 @@ public class UIHelper : MonoBehaviour
 	{
 		// Both sides are uppercased and wrapped in commas, so a model matches only as a whole
 		// entry, never inside a longer name.
-		int isAllow = devices.ToUpper().IndexOf("," + SystemInfo.deviceModel.ToUpper() + ",");
+		int index = devices.ToUpper().IndexOf("," + SystemInfo.deviceModel.ToUpper() + ",");
 
-		Debug.Log ("Result--- : " + isAllow);
+		Debug.Log ("Result--- : " + index);
 		Debug.Log ("," + SystemInfo.deviceModel + ",");
-		return (isAllow >= 0) ? true : false;
+		return index >= 0;
 	}	
 	public static string devices = ",Xiaomi Redmi Note 6 Pro,Xiaomi Pocophone F1,Huawei Mate 20 Pro,Huawei Honor 8X,Asus Zenfone Max Pro,Oppo A3s,Xiaomi Mi A2 Lite,Huawei Y9,Lenovo Z 5s,Nokia 8.1," +
 			"Oppo F9,Huawei P Smart+,OnePlus 6T,Xiaomi Mi 8 Lite,Huawei Honor 10 Lite,Huawei P20 lite,vivo V11,Oppo A7,Huawei P20 Pro,Realme 2 Pro,Huawei P Smart,Nokia 6.1 Plus,Xiaomi Mi 8,OnePlus 6T McLaren," +

@@ -108,7 +108,7 @@ public class GameManager : MonoBehaviour
 
         // Restore game data
         if (userItem == null)
-            userItem = GameManager.prefs.GetUserItem();
+            userItem = prefs.GetUserItem();
 
         // This object survives scene reloads, so the static and instance state below persists for
         // every reload of MainGameScene.
@@ -741,7 +741,7 @@ public class GameManager : MonoBehaviour
             if (instance.playedLevelCount == FirebaseController.instance.GetFirstFullScreenLevel() && prefs.GetInterstitialAdShown() == 0)
             {
                 AdmobController.instance.InterstitialShow();
-                GameManager.prefs.SetInterstitialAdShown(1);
+                prefs.SetInterstitialAdShown(1);
                 instance.playedLevelCount = 0;
             }
             else if (instance.playedLevelCount % FirebaseController.instance.GetInterstitialAdShowLevelCount() == 0 && instance.playedLevelCount != 0)
@@ -1443,7 +1443,7 @@ public class GameManager : MonoBehaviour
         {
             // Day 1 pays 50, day 2 pays 100 and day 3 or later pays 150, times the coefficient.
             // Day 2 with a video pays 200.
-            userItem.totalAward += ((GameManager.prefs.GetDailyRewardDayCount() >= 3 ? 150 : (GameManager.prefs.GetDailyRewardDayCount() == 2 ? 100 : 50)) * coefficient);
+            userItem.totalAward += ((prefs.GetDailyRewardDayCount() >= 3 ? 150 : (prefs.GetDailyRewardDayCount() == 2 ? 100 : 50)) * coefficient);
             WriteUserItemsToFile();
             var awardImage = mainMenuScreen.transform.Find("AwardImage").gameObject;
             var awardText = awardImage.transform.Find("AwardText").gameObject;
@@ -1780,7 +1780,7 @@ public class GameManager : MonoBehaviour
     {
         // Saves the whole userItem through preferences; it is called after every coin or progress
         // change.
-        prefs.SetUserItem(GameManager.userItem);
+        prefs.SetUserItem(userItem);
     }
 
     /// <summary>
